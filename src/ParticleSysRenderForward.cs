@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Puts this particle system on the Foreground sorting layer so it draws over sprites on lower
+/// layers.
+/// </summary>
+public class ParticleSysRenderForward : UnityEngine.MonoBehaviour {
+    public void Start() {
+        ((UnityEngine.Renderer) (((UnityEngine.Component) (GetComponent<ParticleSystem>())).GetComponent<UnityEngine.Renderer>())).sortingLayerName = "Foreground";
+    }
+
+    public void Main() {
+    }
+}
