@@ -101,6 +101,7 @@ public class FreezePrefab : UnityEngine.MonoBehaviour {
                 BloodHoleOBJ.GetComponent<ParticleSystem>().Play();
             }
             GetComponent<Rigidbody>().isKinematic = true;
+            InAir = false;
             // Enables the blood sound only when BloodOBJ has an AudioSource and the target is not
             // BigBody, then starts fading it.
             if (BloodOBJ.GetComponent(typeof(AudioSource)) && !(((UnityEngine.Component) (other)).gameObject.name == "BigBody")) {
