@@ -36,14 +36,12 @@ public class FreezePrefab : UnityEngine.MonoBehaviour {
     }
 
     public void Update() {
-        bool f;
-        f = true;
-        if (FadeSound == f) {
+        if (FadeSound) {
             AudioFade();
         }
         // Only while flying; after a hit the body is kinematic and its velocity no longer gives a
         // useful direction.
-        if (InAir == f) {
+        if (InAir) {
             UnityEngine.Quaternion rotation;
             rotation = transform.rotation;
             rotation.SetLookRotation(GetComponent<Rigidbody>().velocity);
