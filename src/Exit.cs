@@ -15,11 +15,11 @@ public class Exit : UnityEngine.MonoBehaviour {
     }
 
     public void OnMouseEnter() {
-        ((UnityEngine.SpriteRenderer) (gameObject.GetComponent(typeof(UnityEngine.SpriteRenderer)))).sprite = ONSprite;
+        gameObject.GetComponent<UnityEngine.SpriteRenderer>().sprite = ONSprite;
     }
 
     public void OnMouseExit() {
-        ((UnityEngine.SpriteRenderer) (gameObject.GetComponent(typeof(UnityEngine.SpriteRenderer)))).sprite = OFFSprite;
+        gameObject.GetComponent<UnityEngine.SpriteRenderer>().sprite = OFFSprite;
     }
 
     /// <summary>

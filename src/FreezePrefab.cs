@@ -54,8 +54,8 @@ public class FreezePrefab : UnityEngine.MonoBehaviour {
     /// is skipped.
     /// </summary>
     public void OnCollisionEnter(UnityEngine.Collision hit) {
-        ((UnityEngine.SpriteRenderer) (((UnityEngine.Component) (((UnityEngine.Component) (gameObject.transform.GetChild(1))).gameObject.transform)).GetComponent<UnityEngine.SpriteRenderer>())).sprite = null;
-        ((UnityEngine.SpriteRenderer) (((UnityEngine.Component) (((UnityEngine.Component) (gameObject.transform.GetChild(4))).gameObject.transform)).GetComponent<UnityEngine.SpriteRenderer>())).sprite = null;
+        gameObject.transform.GetChild(1).GetComponent<UnityEngine.SpriteRenderer>().sprite = null;
+        gameObject.transform.GetChild(4).GetComponent<UnityEngine.SpriteRenderer>().sprite = null;
         InAir = false;
         if (hit.gameObject.tag == "Wall") {
             if (!(Trail == null)) {
@@ -87,9 +87,9 @@ public class FreezePrefab : UnityEngine.MonoBehaviour {
     }
 
     public void OnTriggerEnter(UnityEngine.Collider other) {
-        ((UnityEngine.SpriteRenderer) (((UnityEngine.Component) (((UnityEngine.Component) (gameObject.transform.GetChild(1))).gameObject.transform)).GetComponent<UnityEngine.SpriteRenderer>())).sprite = null;
-        ((UnityEngine.SpriteRenderer) (((UnityEngine.Component) (((UnityEngine.Component) (gameObject.transform.GetChild(4))).gameObject.transform)).GetComponent<UnityEngine.SpriteRenderer>())).sprite = null;
-        if (((UnityEngine.Component) (other)).gameObject.tag == "Enemy") {
+        gameObject.transform.GetChild(1).GetComponent<UnityEngine.SpriteRenderer>().sprite = null;
+        gameObject.transform.GetChild(4).GetComponent<UnityEngine.SpriteRenderer>().sprite = null;
+        if (other.gameObject.tag == "Enemy") {
             BloodOBJ.GetComponent<ParticleSystem>().playbackSpeed = 0.5f;
             BloodOBJ.GetComponent<ParticleSystem>().Play();
             if (!(Trail == null)) {
@@ -102,8 +102,8 @@ public class FreezePrefab : UnityEngine.MonoBehaviour {
             InAir = false;
             // Enables the blood sound only when BloodOBJ has an AudioSource and the target is not
             // BigBody, then starts fading it.
-            if (BloodOBJ.GetComponent(typeof(AudioSource)) && !(((UnityEngine.Component) (other)).gameObject.name == "BigBody")) {
-                ((UnityEngine.Behaviour) (BloodOBJ.GetComponent(typeof(AudioSource)))).enabled = true;
+            if (BloodOBJ.GetComponent(typeof(AudioSource)) && !(other.gameObject.name == "BigBody")) {
+                BloodOBJ.GetComponent<AudioSource>().enabled = true;
                 FadeSound = true;
             }
             if (!(gameObject.name == "MolotovFire")) {

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ParticleSysRenderForward : UnityEngine.MonoBehaviour {
     public void Start() {
-        ((UnityEngine.Renderer) (((UnityEngine.Component) (GetComponent<ParticleSystem>())).GetComponent<UnityEngine.Renderer>())).sortingLayerName = "Foreground";
+        GetComponent<ParticleSystem>().GetComponent<UnityEngine.Renderer>().sortingLayerName = "Foreground";
     }
 
     public void Main() {
