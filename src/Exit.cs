@@ -7,11 +7,9 @@ public class Exit : UnityEngine.MonoBehaviour {
     public UnityEngine.Sprite OFFSprite;
 
     public void Start() {
-        ;
     }
 
     public void Update() {
-        ;
     }
 
     public void OnMouseEnter() {
